@@ -48,18 +48,20 @@ namespace WindowsFormsApplication1
 
         private Encoding SkyrimEncoding = Encoding.GetEncoding(1252);
 
-        static espNode    espRoot = new espNode();
-        static Node<espNode> root = new Node<espNode>(espRoot);
+        espNode    espRoot = new espNode();
+        Node<espNode> root;
 
         private espHEDR header;
 
         public TES4esp()
         {
+            root = new Node<espNode>(espRoot);
             SkyrimEncoding = Encoding.GetEncoding(1252);
         }
 
         public TES4esp(Encoding langEnc)
         {
+            root = new Node<espNode>(espRoot);
             if (langEnc != null)
             {
                 this.SkyrimEncoding = langEnc;
@@ -561,9 +563,9 @@ namespace WindowsFormsApplication1
                             {
                                 // It's a big field, set the length from the field preceding this field
                                 // (limited to the data remaining in the record)
-                                iXXXX = 0;
                                 subRcrdStart += 2;
-                                length = Math.Min(length = iXXXX, (uint)Math.Max(tmpNode.rawData.Length - subRcrdStart, 0));
+                                length = Math.Min(iXXXX, (uint)Math.Max(tmpNode.rawData.Length - subRcrdStart, 0));
+                                iXXXX = 0;
                             }
                             else
                             {
@@ -613,12 +615,21 @@ namespace WindowsFormsApplication1
 
                         tmpNode.RECS = new List<espFieldRec>();
 
+                        uint iXXXX = 0;
+
                         while (subRcrdStart < tmpNode.size)
                         {
                             // Record Type
                             string type = SkyrimEncoding.GetString(tmpNode.rawData, subRcrdStart, 4);
 
                             uint length = BitConverter.ToUInt16(tmpNode.rawData, subRcrdStart + 4);
+
+                            // A big field takes its length from the XXXX field preceding it
+                            if (iXXXX > 0)
+                            {
+                                length = iXXXX;
+                                iXXXX = 0;
+                            }
 
                             espFieldRec tmpRecord;
                             tmpRecord.type = type;
@@ -635,6 +646,11 @@ namespace WindowsFormsApplication1
                             subRcrdStart += tmpRecord.data.Length + 6;
 
                             tmpNode.RECS.Add(tmpRecord);
+
+                            if ("XXXX" == type)
+                            {
+                                iXXXX = BitConverter.ToUInt32(tmpRecord.data, 0);
+                            }
                         }
                     }
 

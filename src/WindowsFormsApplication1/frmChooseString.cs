@@ -655,7 +655,7 @@ namespace WindowsFormsApplication1
             string newLang = "";
             OpenFileDialog fD = new OpenFileDialog();
             fD.InitialDirectory = Path.Combine(refForm.SkryimInstallDir, "Data\\Strings");
-            fD.Filter = Properties.Resources.FileSTRINGSFiles + " (*.STRINGS)|*.STRINGS;*.DLSTRINGS;*.ILSTRINGS|All Files (*.*)|*.*";
+            fD.Filter = Properties.Resources.FileSTRINGSFiles + ";*.STRINGS;*.DLSTRINGS;*.ILSTRINGS|" + Properties.Resources.FileAllFiles;
             fD.RestoreDirectory = true;
             
             if (fD.ShowDialog() == DialogResult.OK)
