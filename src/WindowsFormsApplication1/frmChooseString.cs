@@ -671,6 +671,10 @@ namespace WindowsFormsApplication1
                 sDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
                 dDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
                 iDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
+                // A new view shows the added column in grids that do not take it from the bound table (Mono).
+                dgvSlist.DataSource = new DataView(sDataSource);
+                dgvDlist.DataSource = new DataView(dDataSource);
+                dgvIlist.DataSource = new DataView(iDataSource);
                 // All three tables use the column index read from dgvSlist, which holds because
                 // every language added here adds one column to each table at the same time.
                 fillStrings(sDataSource, dgvSlist.ColumnCount - 1, newLang + ".STRINGS");
