@@ -156,6 +156,8 @@ namespace WindowsFormsApplication1
 
         private void setCellText(DataGridView dgv, int row, int column, string text)
         {
+            // A cell still being edited would put its old text back when the edit ends.
+            dgv.EndEdit();
             dgv.CurrentCell = dgv.Rows[row].Cells[column];
             dgv.CurrentCell.Value = text;
             dgv_checkUndo(dgv, text);
@@ -194,6 +196,7 @@ namespace WindowsFormsApplication1
         private void editTextToolStripMenuItem_Click(object sender, EventArgs e)
         {
             DataGridView dgv = currentGrid();
+            dgv.EndEdit();
             string text = (dgv.CurrentCell == null) ? "" : Convert.ToString(dgv.CurrentCell.Value);
             new FormEdit(this, dgv, text).ShowDialog(this);
         }
@@ -456,7 +459,7 @@ namespace WindowsFormsApplication1
             {
                 OpenFileDialog fD = new OpenFileDialog();
                 fD.InitialDirectory = Path.Combine(SkryimInstallDir, "Data\\Strings");
-                fD.Filter = Resources.FileSTRINGSFiles + "|" + Resources.FileAllFiles;
+                fD.Filter = Resources.FileSTRINGSFiles + ";*.STRINGS|" + Resources.FileAllFiles;
                 fD.RestoreDirectory = true;
                 if (fD.ShowDialog(this) != DialogResult.OK)
                 {

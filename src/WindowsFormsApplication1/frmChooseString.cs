@@ -536,6 +536,13 @@ namespace WindowsFormsApplication1
 
         private void dgv_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
+            // Editing starts with F2 only; Mono also starts it on a click on the current cell,
+            // which would swallow the double-click.
+            if (Control.MouseButtons != MouseButtons.None)
+            {
+                e.Cancel = true;
+                return;
+            }
             editFlag = true;
         }
 

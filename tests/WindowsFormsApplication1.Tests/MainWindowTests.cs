@@ -60,6 +60,8 @@ namespace WindowsFormsApplication1.Tests
             DataGridView grid = Ui.Grid(main, 0);
             grid.Rows.Add("00012EB7", "WEAP", "FULL", "", "Iron Sword");
             grid.CurrentCell = grid.Rows[0].Cells[4];
+            // A cell left in edit mode must not put its old text back after Edit text.
+            grid.BeginEdit(true);
 
             Ui.WithDialog<FormEdit>(main, "editTextToolStripMenuItem", dialog =>
             {
@@ -68,6 +70,7 @@ namespace WindowsFormsApplication1.Tests
                 text.Text = "Epee de fer";
                 Ui.Get<Button>(dialog, "btnOk").PerformClick();
             });
+            grid.EndEdit();
             Assert.Equal("Epee de fer", grid.Rows[0].Cells[4].Value);
 
             Ui.Click(main, "undoToolStripMenuItem");
