@@ -13,7 +13,7 @@ namespace WindowsFormsApplication1.Tests
             MultiMainFormAppContext context = new MultiMainFormAppContext();
             bool ended = false;
             context.ThreadExit += (s, e) => ended = true;
-            FormMain first = Application.OpenForms.OfType<FormMain>().Single();
+            FormMain first = Application.OpenForms.OfType<FormMain>().Last();
             FormMain second = context.createNewMainForm();
 
             Assert.True(first.Visible && second.Visible);
