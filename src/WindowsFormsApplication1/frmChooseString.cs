@@ -536,8 +536,8 @@ namespace WindowsFormsApplication1
 
         private void dgv_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            // Editing starts with F2 only; Mono also starts it on a click on the current cell,
-            // which would swallow the double-click.
+            // The grids edit on F2. Mono also starts an edit on a click on the current cell, which
+            // would swallow the double-click, so an edit begun with a mouse button down is refused.
             if (Control.MouseButtons != MouseButtons.None)
             {
                 e.Cancel = true;
