@@ -286,8 +286,18 @@ namespace WindowsFormsApplication1
 
         internal void openPlugin(string fileName)
         {
-            esp = new TES4esp(SkyrimEncoding);
-            esp.readESP(fileName);
+            TES4esp newEsp = new TES4esp(SkyrimEncoding);
+            try
+            {
+                newEsp.readESP(fileName);
+            }
+            catch (Exception ex)
+            {
+                // A damaged or non-plugin file: the window keeps the plugin it had.
+                MessageBox.Show(this, ex.Message, Resources.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            esp = newEsp;
             TES4esp.espHEDR header = new TES4esp.espHEDR();
             Node<TES4esp.espNode> root = esp.getESP(ref header);
             localizedToolStripMenuItem.Checked = esp.getStringsBit();

@@ -156,6 +156,7 @@ namespace WindowsFormsApplication1
                                 tmpRec.data = new byte[str.Length];
                                 System.Array.Copy(str, tmpRec.data, str.Length);
                                 node.Data.RECS[i] = tmpRec;
+                                setBigFieldLength(node, i);
                             }
                         }
                     }
@@ -211,6 +212,7 @@ namespace WindowsFormsApplication1
                             tmpRec.data = new byte[4];
                             System.Array.Copy(recID, tmpRec.data, 4);
                             node.Data.RECS[i] = tmpRec;
+                            setBigFieldLength(node, i);
                         }
                     }
                 }
@@ -224,6 +226,17 @@ namespace WindowsFormsApplication1
             }
 
             node.Data.size = size;
+        }
+
+        // A big field follows an XXXX field that holds its length
+        private static void setBigFieldLength(Node<espNode> node, int i)
+        {
+            if (i > 0 && "XXXX" == node.Data.RECS[i - 1].type)
+            {
+                espFieldRec xxxx = node.Data.RECS[i - 1];
+                xxxx.data = BitConverter.GetBytes((uint)node.Data.RECS[i].data.Length);
+                node.Data.RECS[i - 1] = xxxx;
+            }
         }
 
         public void compressNode(Node<espNode> node)

@@ -54,6 +54,7 @@ namespace WindowsFormsApplication1
             this.dgvSlist.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dgv_CellBeginEdit);
             this.dgvSlist.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellEndEdit);
             this.dgvSlist.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgvSlist_CellMouseDoubleClick);
+            this.dgvSlist.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgv_DataBindingComplete);
             this.dgvSlist.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgv_ColumnHeaderMouseClick);
             this.dgvSlist.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvlist_KeyDown);
             // 
@@ -120,8 +121,9 @@ namespace WindowsFormsApplication1
             this.dgvDlist.Name = "dgvDlist";
             this.toolTipStrings.SetToolTip(this.dgvDlist, resources.GetString("dgvDlist.ToolTip"));
             this.dgvDlist.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dgv_CellBeginEdit);
-            this.dgvDlist.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvDlist_CellContentDoubleClick);
+            this.dgvDlist.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvDlist_CellContentDoubleClick);
             this.dgvDlist.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellEndEdit);
+            this.dgvDlist.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgv_DataBindingComplete);
             this.dgvDlist.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgv_ColumnHeaderMouseClick);
             this.dgvDlist.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvlist_KeyDown);
             // 
@@ -144,8 +146,9 @@ namespace WindowsFormsApplication1
             this.dgvIlist.Name = "dgvIlist";
             this.toolTipStrings.SetToolTip(this.dgvIlist, resources.GetString("dgvIlist.ToolTip"));
             this.dgvIlist.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dgv_CellBeginEdit);
-            this.dgvIlist.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvIlist_CellContentDoubleClick);
+            this.dgvIlist.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvIlist_CellContentDoubleClick);
             this.dgvIlist.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellEndEdit);
+            this.dgvIlist.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgv_DataBindingComplete);
             this.dgvIlist.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgv_ColumnHeaderMouseClick);
             this.dgvIlist.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvlist_KeyDown);
             // 

@@ -40,6 +40,8 @@ namespace WindowsFormsApplication1
             // Setting Checked here raises chkFilter_CheckedChanged while the three tables still
             // have no columns, because setGridData has not run yet.
             chkFilter.Checked = Properties.Settings.Default.SearchCheckBox;
+            // chkFilter_CheckedChanged does not run when the stored value equals the designer's.
+            btnSearch.Enabled = !chkFilter.Checked;
             RestoreFormSizeNPosition(this);
         }
 
@@ -51,6 +53,8 @@ namespace WindowsFormsApplication1
             InitializeComponent();
             this.tabControl1.SelectedIndex = tabIndex;
             chkFilter.Checked = Properties.Settings.Default.SearchCheckBox;
+            // chkFilter_CheckedChanged does not run when the stored value equals the designer's.
+            btnSearch.Enabled = !chkFilter.Checked;
             RestoreFormSizeNPosition(this);
         }
 
@@ -99,8 +103,11 @@ namespace WindowsFormsApplication1
                 case 0:
                     var sOrderedRows = sDataSource.AsEnumerable()
                                     .OrderBy(q => q, rComparer);
-                    DataView sSortedDT = sOrderedRows.AsDataView();
-                    dgvSlist.DataSource = sSortedDT;
+                    // The table becomes its sorted copy, as AsDataView is not implemented in Mono.
+                    DataTable sSortedDT = sDataSource.Clone();
+                    sOrderedRows.CopyToDataTable(sSortedDT, LoadOption.OverwriteChanges);
+                    sDataSource = sSortedDT;
+                    dgvSlist.DataSource = sDataSource.DefaultView;
                     // The glyph is set after the rebinding so the next click on this header can
                     // read back the order shown now.
                     dgvSlist.Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection = so;
@@ -108,17 +115,31 @@ namespace WindowsFormsApplication1
                 case 1:
                     var dOrderedRows = dDataSource.AsEnumerable()
                                     .OrderBy(q => q, rComparer);
-                    DataView dSortedDT = dOrderedRows.AsDataView();
-                    dgvDlist.DataSource = dSortedDT;
+                    DataTable dSortedDT = dDataSource.Clone();
+                    dOrderedRows.CopyToDataTable(dSortedDT, LoadOption.OverwriteChanges);
+                    dDataSource = dSortedDT;
+                    dgvDlist.DataSource = dDataSource.DefaultView;
                     dgvDlist.Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection = so;
                     break;
                 case 2:
                     var iOrderedRows = iDataSource.AsEnumerable()
                                     .OrderBy(q => q, rComparer);
-                    DataView iSortedDT = iOrderedRows.AsDataView();
-                    dgvIlist.DataSource = iSortedDT;
+                    DataTable iSortedDT = iDataSource.Clone();
+                    iOrderedRows.CopyToDataTable(iSortedDT, LoadOption.OverwriteChanges);
+                    iDataSource = iSortedDT;
+                    dgvIlist.DataSource = iDataSource.DefaultView;
                     dgvIlist.Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection = so;
                     break;
+            }
+        }
+
+        private void dgv_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
+            // Mono makes new columns that sort by themselves on every rebinding; only
+            // dgv_ColumnHeaderMouseClick is to sort.
+            foreach (DataGridViewColumn column in ((DataGridView)sender).Columns)
+            {
+                column.SortMode = DataGridViewColumnSortMode.Programmatic;
             }
         }
 
@@ -286,25 +307,26 @@ namespace WindowsFormsApplication1
 
         public void changeFormat(String newFormat)
         {
-            // newFormat is the format being switched to, so the cells are parsed in the other
-            // base. For example, switching to "d" turns the hex text "1A" into "26".
+            // newFormat is the format being switched to, so the IDs are parsed in the other
+            // base. For example, switching to "d" turns the hex text "1A" into "26". The tables'
+            // rows are converted, not the grids', so rows a filter hides change too.
             NumberStyles nStyle = NumberStyles.Integer;
             if ("d" == newFormat)
             {
                 nStyle = NumberStyles.HexNumber;
             }
 
-            for (int i = 0; i < dgvSlist.Rows.Count; i++)
+            for (int i = 0; i < sDataSource.Rows.Count; i++)
             {
-                dgvSlist.Rows[i].Cells[0].Value = uint.Parse(dgvSlist.Rows[i].Cells[0].Value.ToString(), nStyle).ToString(newFormat);
+                sDataSource.Rows[i][0] = uint.Parse(sDataSource.Rows[i][0].ToString(), nStyle).ToString(newFormat);
             }
-            for (int i = 0; i < dgvDlist.Rows.Count; i++)
+            for (int i = 0; i < dDataSource.Rows.Count; i++)
             {
-                dgvDlist.Rows[i].Cells[0].Value = uint.Parse(dgvDlist.Rows[i].Cells[0].Value.ToString(), nStyle).ToString(newFormat);
+                dDataSource.Rows[i][0] = uint.Parse(dDataSource.Rows[i][0].ToString(), nStyle).ToString(newFormat);
             }
-            for (int i = 0; i < dgvIlist.Rows.Count; i++)
+            for (int i = 0; i < iDataSource.Rows.Count; i++)
             {
-                dgvIlist.Rows[i].Cells[0].Value = uint.Parse(dgvIlist.Rows[i].Cells[0].Value.ToString(), nStyle).ToString(newFormat);
+                iDataSource.Rows[i][0] = uint.Parse(iDataSource.Rows[i][0].ToString(), nStyle).ToString(newFormat);
             }
         }
 

@@ -38,11 +38,16 @@ namespace WindowsFormsApplication1.Tests
         // Runs act on the dialog of type T that the menu item opens modally.
         public static void WithDialog<T>(FormMain main, string menuItem, Action<T> act) where T : Form
         {
+            WithDialog(() => Click(main, menuItem), act);
+        }
+
+        public static void WithDialog<T>(Action open, Action<T> act) where T : Form
+        {
             Exception failure = null;
             EventHandler idle = null;
             idle = (s, e) =>
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal);
                 if (dialog == null || !dialog.Visible)
                 {
                     return;
@@ -59,7 +64,7 @@ namespace WindowsFormsApplication1.Tests
                 }
             };
             Application.Idle += idle;
-            Click(main, menuItem);
+            open();
             Application.Idle -= idle;
             if (failure != null)
             {
@@ -142,9 +147,9 @@ namespace WindowsFormsApplication1.Tests
 
         // TES4, a GRUP with a WEAP (EDID, FULL, DESC) and a GRUP with a compressed BOOK whose DESC
         // follows an XXXX field.
-        public static string TestPlugin(string dir, string name, string weaponName = "Iron Sword")
+        public static string TestPlugin(string dir, string name, string weaponName = "Iron Sword", string bookDesc = null)
         {
-            byte[] desc = Text(BigDesc);
+            byte[] desc = Text(bookDesc ?? BigDesc);
             return Plugin(dir, name, false,
                 Group("WEAP", Record("WEAP", 0x00012EB7, false, Field("EDID", Text("IronSword")), Field("FULL", Text(weaponName)), Field("DESC", Text("A plain blade.")))),
                 Group("BOOK", Record("BOOK", 0x0001ACB4, true, Field("EDID", Text("OldBook")), Field("FULL", Text("Old Book")),

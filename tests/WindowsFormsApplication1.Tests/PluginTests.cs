@@ -62,9 +62,11 @@ namespace WindowsFormsApplication1.Tests
         {
             string dir = Files.TempDir();
             string plugin = Files.TestPlugin(dir, "test.esp");
-            string expected = Files.TestPlugin(dir, "expected.esp", "Epee de fer");
+            string expected = Files.TestPlugin(dir, "expected.esp", "Epee de fer", "A short tale.");
             FormMain main = OpenMain(plugin);
             Ui.Grid(main, 0).Rows[0].Cells[4].Value = "Epee de fer";
+            // The big field after XXXX gets another length.
+            Ui.Grid(main, 1).Rows[1].Cells[4].Value = "A short tale.";
             Ui.Get<ToolStripMenuItem>(main, "compressToolStripMenuItem").Checked = compress;
             string saved = Path.Combine(dir, "saved.esp");
             main.savePlugin(saved);
@@ -72,7 +74,7 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(Files.Dump(expected), Files.Dump(saved));
             FormMain reopened = OpenMain(saved);
             Assert.Equal("Epee de fer", Ui.Grid(reopened, 0).Rows[0].Cells[4].Value);
-            Assert.Equal(Files.BigDesc, Ui.Grid(reopened, 1).Rows[1].Cells[4].Value);
+            Assert.Equal("A short tale.", Ui.Grid(reopened, 1).Rows[1].Cells[4].Value);
             main.Close();
             reopened.Close();
         }
@@ -84,16 +86,47 @@ namespace WindowsFormsApplication1.Tests
             FormMain main = OpenMain(Files.TestPlugin(dir, "test.esp"));
             Ui.Click(main, "localizedToolStripMenuItem");
             Ui.Grid(main, 0).Rows[0].Cells[3].Value = "1A2B";
+            Ui.Grid(main, 1).Rows[1].Cells[3].Value = "15";
             string saved = Path.Combine(dir, "localized.esp");
             main.savePlugin(saved);
 
             Assert.Equal(0x80, File.ReadAllBytes(saved)[8] & 0x80);
-            Assert.Contains("00012EB7 WEAP FULL " + BitConverter.ToString(BitConverter.GetBytes(0x1A2Bu)), Files.Dump(saved));
+            List<string> fields = Files.Dump(saved);
+            Assert.Contains("00012EB7 WEAP FULL " + BitConverter.ToString(BitConverter.GetBytes(0x1A2Bu)), fields);
+            // The XXXX before the big field holds the new length of its data.
+            Assert.Contains("0001ACB4 BOOK XXXX 04-00-00-00", fields);
+            Assert.Contains("0001ACB4 BOOK DESC 15-00-00-00", fields);
+            Assert.Contains("0001ACB4 BOOK DATA 01-02-03-04", fields);
             FormMain reopened = OpenMain(saved);
             Assert.True(Ui.Get<ToolStripMenuItem>(reopened, "localizedToolStripMenuItem").Checked);
             Assert.Equal(new[] { "00012EB7", "WEAP", "FULL", "1A2B", "" }, Ui.Row(Ui.Grid(reopened, 0), 0));
+            Assert.Equal(new[] { "0001ACB4", "BOOK", "DESC", "15", "" }, Ui.Row(Ui.Grid(reopened, 1), 1));
             main.Close();
             reopened.Close();
+        }
+
+        [Fact]
+        public void DamagedPluginIsRefusedAndTheOpenOneKept()
+        {
+            string dir = Files.TempDir();
+            string plugin = Files.TestPlugin(dir, "test.esp");
+            string damaged = Path.Combine(dir, "damaged.esp");
+            byte[] data = File.ReadAllBytes(plugin);
+            File.WriteAllBytes(damaged, data.Take(data.Length - 10).ToArray());
+            FormMain main = OpenMain(plugin);
+
+            string title = null;
+            Ui.WithDialog<Form>(() => main.openPlugin(damaged), box =>
+            {
+                title = box.Text;
+                box.Close();
+            });
+            Assert.Equal(Properties.Resources.ErrorTitle, title);
+            Assert.Equal(2, Ui.Grid(main, 0).Rows.Count);
+            string saved = Path.Combine(dir, "saved.esp");
+            main.savePlugin(saved);
+            Assert.Equal(Files.Dump(plugin), Files.Dump(saved));
+            main.Close();
         }
 
         [Fact]

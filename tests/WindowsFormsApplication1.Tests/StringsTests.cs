@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -25,8 +26,9 @@ namespace WindowsFormsApplication1.Tests
         }
 
         // A main window with the test plugin open and the chooser opened from the Strings item.
-        static frmChooseString OpenChooser(out FormMain main, string dir, bool localized = false)
+        static frmChooseString OpenChooser(out FormMain main, string dir, bool localized = false, string tables = null)
         {
+            Properties.Settings.Default.SearchCheckBox = true;
             main = Ui.NewMain();
             main.setRecordFields(new List<string>());
             string plugin = Files.TestPlugin(dir, "test.esp");
@@ -34,7 +36,7 @@ namespace WindowsFormsApplication1.Tests
             {
                 plugin = Files.Plugin(dir, "loc.esp", true, Files.Group("WEAP", Files.Record("WEAP", 0x5, false, Files.Field("FULL", BitConverter.GetBytes(0x1Bu)))));
             }
-            main.loadStrings(Tables(dir));
+            main.loadStrings(tables ?? Tables(dir));
             main.openPlugin(plugin);
             Ui.Click(main, "stringsToolStripMenuItem");
             return Ui.Get<frmChooseString>(main, "chooser");
@@ -43,6 +45,16 @@ namespace WindowsFormsApplication1.Tests
         static DataGridView List(frmChooseString chooser, string name)
         {
             return Ui.Get<DataGridView>(chooser, name);
+        }
+
+        static void ClickHeader(DataGridView list, int column)
+        {
+            Ui.Call(list, "OnColumnHeaderMouseClick", new DataGridViewCellMouseEventArgs(column, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+        }
+
+        static string[] Column(DataGridView list, int column)
+        {
+            return Enumerable.Range(0, list.Rows.Count).Select(r => Ui.Row(list, r)[column]).ToArray();
         }
 
         [Fact]
@@ -96,6 +108,45 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
+        public void SearchIsOffWhileFilteringAndStepsInTheOrderShown()
+        {
+            FormMain main;
+            frmChooseString chooser = OpenChooser(out main, Files.TempDir());
+            DataGridView sList = List(chooser, "dgvSlist");
+            Button search = Ui.Get<Button>(chooser, "btnSearch");
+            Assert.False(search.Enabled);
+
+            Ui.Get<CheckBox>(chooser, "chkFilter").Checked = false;
+            Assert.True(search.Enabled);
+            // By Text: Miecz (1B), then the Polish text (1A).
+            ClickHeader(sList, 1);
+            Ui.Get<TextBox>(chooser, "tbSearch").Text = "1a";
+            sList.CurrentCell = sList.Rows[0].Cells[0];
+            search.PerformClick();
+            Assert.Equal("1A", sList.CurrentRow.Cells[0].Value);
+            main.Close();
+        }
+
+        [Fact]
+        public void HeaderClickSortsIDsByNumberAndTheNextClickTurnsTheOrder()
+        {
+            string dir = Files.TempDir();
+            string tables = Path.Combine(dir, "Sort_English.STRINGS");
+            Files.Strings(tables, Encoding.GetEncoding(1252), new Dictionary<uint, string> { { 0x10, "Axe" }, { 0xF, "Bow" } });
+            FormMain main;
+            frmChooseString chooser = OpenChooser(out main, dir, false, tables);
+            DataGridView sList = List(chooser, "dgvSlist");
+
+            ClickHeader(sList, 1);
+            Assert.Equal(new[] { "10", "F" }, Column(sList, 0));
+            ClickHeader(sList, 0);
+            Assert.Equal(new[] { "F", "10" }, Column(sList, 0));
+            ClickHeader(sList, 0);
+            Assert.Equal(new[] { "10", "F" }, Column(sList, 0));
+            main.Close();
+        }
+
+        [Fact]
         public void DoubleClickFillsTheCurrentRowAndUndoTakesItBack()
         {
             FormMain main;
@@ -110,6 +161,12 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal("Iron Sword", grid.Rows[0].Cells[4].Value);
             Ui.Click(main, "undoToolStripMenuItem");
             Assert.Equal("", grid.Rows[0].Cells[3].Value);
+
+            // A double-click anywhere in a DLSTRINGS cell, on the DLSTRINGS tab.
+            Ui.Get<TabControl>(main, "tabControl1").SelectedIndex = 1;
+            Ui.Grid(main, 1).CurrentCell = Ui.Grid(main, 1).Rows[1].Cells[0];
+            Ui.Call(List(chooser, "dgvDlist"), "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
+            Assert.Equal(new[] { "0001ACB4", "BOOK", "DESC", "2A", "Opis" }, Ui.Row(Ui.Grid(main, 1), 1));
             main.Close();
         }
 
@@ -165,15 +222,18 @@ namespace WindowsFormsApplication1.Tests
             frmChooseString chooser = OpenChooser(out main, Files.TempDir(), true);
             Assert.Equal(new[] { "00000005", "WEAP", "FULL", "1B", "Miecz" }, Ui.Row(Ui.Grid(main, 0), 0));
 
+            // The chooser opens filtered to the current row's text, Miecz.
             Ui.Click(main, "hexDecimalToolStripMenuItem");
             Assert.Equal("27", Ui.Grid(main, 0).Rows[0].Cells[3].Value);
-            Assert.Equal("27", List(chooser, "dgvSlist").Rows[0].Cells[0].Value);
+            Assert.Equal(new[] { "27" }, Column(List(chooser, "dgvSlist"), 0));
             Assert.Equal("d", main.getIDFormat());
             Assert.Equal("Decimal Display", Ui.Get<ToolStripMenuItem>(main, "hexDecimalToolStripMenuItem").Text);
+            Ui.Get<TextBox>(chooser, "tbSearch").Text = "";
+            Assert.Equal(new[] { "26", "27" }, Column(List(chooser, "dgvSlist"), 0));
 
             Ui.Click(main, "hexDecimalToolStripMenuItem");
             Assert.Equal("1B", Ui.Grid(main, 0).Rows[0].Cells[3].Value);
-            Assert.Equal("1B", List(chooser, "dgvSlist").Rows[0].Cells[0].Value);
+            Assert.Equal(new[] { "1A", "1B" }, Column(List(chooser, "dgvSlist"), 0));
             main.Close();
         }
 
