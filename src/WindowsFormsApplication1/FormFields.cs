@@ -88,9 +88,9 @@ namespace WindowsFormsApplication1
 			
 			foreach (DataGridViewRow row in dataGridView1.Rows)
 			{
-				// Rows with no type chosen are dropped, including the blank new-row line at the
-				// bottom.
-				if (row.Cells[2].Value != null)
+				// Rows with no record, field or type are dropped, including the blank new-row
+				// line at the bottom.
+				if (row.Cells[0].Value != null && row.Cells[1].Value != null && row.Cells[2].Value != null)
 				{
 					int typeIndex = 0;
 					switch (row.Cells[2].Value.ToString())

@@ -47,7 +47,7 @@ namespace WindowsFormsApplication1
             Form form = Form.ActiveForm;
             // Climbs the owner chain so a dialog resolves to the main form that owns it; the
             // result is null when no FormMain is found.
-            while (!(form is FormMain) && form.Owner != null)
+            while (form != null && !(form is FormMain) && form.Owner != null)
             {
                 form = form.Owner;
             }

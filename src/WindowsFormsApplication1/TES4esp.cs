@@ -389,8 +389,7 @@ namespace WindowsFormsApplication1
                         if (compress == true)
                         {
                             binWriter.Write((uint)(node.Data.rawData.Length + 4));
-                            node.Data.flags = node.Data.flags | 0x00040000;
-                            binWriter.Write(node.Data.flags);
+                            binWriter.Write(node.Data.flags | 0x00040000);
                         }
                         else
                         {

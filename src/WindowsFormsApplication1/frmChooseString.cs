@@ -697,6 +697,12 @@ namespace WindowsFormsApplication1
                 // files was picked, the .STRINGS, .DLSTRINGS and .ILSTRINGS files with that base
                 // name in that folder are all read.
                 newLang = Path.Combine(Path.GetDirectoryName(fD.FileName), Path.GetFileNameWithoutExtension(fD.FileName));
+                // A language already shown keeps the column it has.
+                if (sDataSource.Columns.Contains(Path.GetFileNameWithoutExtension(newLang)))
+                {
+                    Cursor.Current = Cursors.Default;
+                    return;
+                }
                 sDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
                 dDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
                 iDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
@@ -826,8 +832,8 @@ namespace WindowsFormsApplication1
                         // The ID column is compared as a number in the current ID format. For
                         // example, in hex "1F" and "A" compare as 31 and 10, so "A" comes first,
                         // whereas a plain string compare would put "1F" first.
-                        int iRow1 = int.Parse(x.ItemArray[colIndex].ToString(), numStyle, numCulture);
-                        int iRow2 = int.Parse(y.ItemArray[colIndex].ToString(), numStyle, numCulture);
+                        uint iRow1 = uint.Parse(x.ItemArray[colIndex].ToString(), numStyle, numCulture);
+                        uint iRow2 = uint.Parse(y.ItemArray[colIndex].ToString(), numStyle, numCulture);
                         cellComparison = iRow1.CompareTo(iRow2);
                     }
                     else

@@ -24,6 +24,8 @@ namespace WindowsFormsApplication1.Tests
             second.Close();
             Application.DoEvents();
             Assert.True(ended);
+            // With no window active there is no current main form.
+            Assert.Null(Program.GetCurrentMainFormInstance());
         }
 
         [Fact]
@@ -45,6 +47,8 @@ namespace WindowsFormsApplication1.Tests
 
                 grid.Rows.Clear();
                 grid.Rows.Add("desc", "book", "DLSTRINGS");
+                // A type chosen with no record or field is dropped.
+                grid.Rows.Add(null, null, "STRINGS");
                 Ui.Get<Button>(dialog, "btnOk").PerformClick();
             });
 

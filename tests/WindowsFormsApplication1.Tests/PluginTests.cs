@@ -75,6 +75,10 @@ namespace WindowsFormsApplication1.Tests
             FormMain reopened = OpenMain(saved);
             Assert.Equal("Epee de fer", Ui.Grid(reopened, 0).Rows[0].Cells[4].Value);
             Assert.Equal("A short tale.", Ui.Grid(reopened, 1).Rows[1].Cells[4].Value);
+            // Saved again the other way, the records' compressed flag follows.
+            Ui.Get<ToolStripMenuItem>(main, "compressToolStripMenuItem").Checked = !compress;
+            main.savePlugin(saved);
+            Assert.Equal(Files.Dump(expected), Files.Dump(saved));
             main.Close();
             reopened.Close();
         }

@@ -197,19 +197,27 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
-        public void FillStringsFillsTheAddedLanguageByID()
+        public void AddLanguageFillsItsColumnByIDOnce()
         {
             string dir = Files.TempDir();
             FormMain main;
             frmChooseString chooser = OpenChooser(out main, dir);
             string french = Path.Combine(dir, "Test_French.STRINGS");
             Files.Strings(french, Encoding.GetEncoding(1252), new Dictionary<uint, string> { { 0x1B, "\u00c9p\u00e9e" }, { 0x99, "Autre" } });
-            main.getEncoding(french);
+            Files.Strings(Path.ChangeExtension(french, ".DLSTRINGS"), Encoding.GetEncoding(1252), new Dictionary<uint, string>());
+
+            // Picking another of the language's files again adds no second column.
+            foreach (string picked in new[] { french, Path.ChangeExtension(french, ".DLSTRINGS") })
+            {
+                Ui.WithDialog<Form>(() => Ui.Get<Button>(chooser, "btnAddLang").PerformClick(), dialog =>
+                {
+                    dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = picked;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+            }
+
             DataTable table = Ui.Get<DataTable>(chooser, "sDataSource");
-            table.Columns.Add("Test_French", typeof(string));
-
-            chooser.fillStrings(table, 2, french);
-
+            Assert.Equal(3, table.Columns.Count);
             Assert.Equal(DBNull.Value, table.Rows[0][2]);
             Assert.Equal("\u00c9p\u00e9e", table.Rows[1][2]);
             main.Close();
