@@ -689,6 +689,11 @@ namespace WindowsFormsApplication1
             
             if (fD.ShowDialog() == DialogResult.OK)
             {
+                // A language already shown keeps the column it has.
+                if (sDataSource.Columns.Contains(Path.GetFileNameWithoutExtension(fD.FileName)))
+                {
+                    return;
+                }
                 // The wait cursor covers reading all three files, which happens before this method
                 // returns.
                 Cursor.Current = Cursors.WaitCursor;
@@ -697,12 +702,6 @@ namespace WindowsFormsApplication1
                 // files was picked, the .STRINGS, .DLSTRINGS and .ILSTRINGS files with that base
                 // name in that folder are all read.
                 newLang = Path.Combine(Path.GetDirectoryName(fD.FileName), Path.GetFileNameWithoutExtension(fD.FileName));
-                // A language already shown keeps the column it has.
-                if (sDataSource.Columns.Contains(Path.GetFileNameWithoutExtension(newLang)))
-                {
-                    Cursor.Current = Cursors.Default;
-                    return;
-                }
                 sDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
                 dDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
                 iDataSource.Columns.Add(Path.GetFileNameWithoutExtension(newLang), typeof(String));
