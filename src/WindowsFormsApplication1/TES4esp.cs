@@ -115,11 +115,10 @@ namespace WindowsFormsApplication1
 
         public void wrField(Node<espNode> node, string strField, List<string> allFields, string strData)
         {
-            byte zero = 0x00;
             byte[] str = new byte[SkyrimEncoding.GetBytes(strData).Length + 1];
 
             System.Array.Copy(SkyrimEncoding.GetBytes(strData), str, SkyrimEncoding.GetBytes(strData).Length);
-            str[SkyrimEncoding.GetBytes(strData).Length] = zero;
+            str[SkyrimEncoding.GetBytes(strData).Length] = 0;
 
 
 
@@ -179,7 +178,7 @@ namespace WindowsFormsApplication1
         public void wrField(Node<espNode> node, string strField, List<string> allFields, uint id)
         {
             byte[] recID = new byte[4];
-            Array.Copy(BitConverter.GetBytes((uint)id), recID, 4);
+            Array.Copy(BitConverter.GetBytes(id), recID, 4);
 
             int recPosition = 1;
             if (strField.Contains(':'))
@@ -420,8 +419,7 @@ namespace WindowsFormsApplication1
                                 if(iXXXX > 0)
                                 {
                                     // Big field, write 0 for the length, but make sure the field is there
-                                    ushort dummyVar = (ushort)0;
-                                    binWriter.Write(dummyVar);
+                                    binWriter.Write((ushort)0);
                                     binWriter.Write(sub.data);
                                     iXXXX = 0;
 
@@ -429,8 +427,7 @@ namespace WindowsFormsApplication1
                                 else
                                 {
                                     // Not a big field, write the field as normal
-                                    ushort datLen = (ushort)sub.data.Length;
-                                    binWriter.Write(datLen);
+                                    binWriter.Write((ushort)sub.data.Length);
                                     binWriter.Write(sub.data);
                                 }
 
@@ -473,7 +470,6 @@ namespace WindowsFormsApplication1
                 {
                     // Read a record
                     // TYPE  4
-                    int tmpPos = dataPos;
                     espNode tmpNode = new espNode();
 
                     tmpNode.type = new byte[4];
@@ -509,7 +505,7 @@ namespace WindowsFormsApplication1
                     // Field lengths need to be reset
                     if ((tmpNode.flags & 0x00040000) == 0x00040000)
                     {
-                        tmpNode.flags &= (uint)0xFFFBFFFF;
+                        tmpNode.flags &= 0xFFFBFFFF;
 
                         /////////////////////////////////////////////////////////
                         // Uncompress the data
@@ -546,7 +542,7 @@ namespace WindowsFormsApplication1
 
                         // Whatever data is left in decompressedStream must be the entire decompressedData buffer
                         // Get the length for the new nodes size
-                        tmpNode.size = (uint)decompressedStream.ToArray().Count();
+                        tmpNode.size = (uint)decompressedStream.Length;
 
                         if (tmpNode.size != uncompressedSize)
                         {
@@ -728,8 +724,7 @@ namespace WindowsFormsApplication1
             BinaryReader inBR = new BinaryReader(srcInput);
 
             Int64 dataSize = srcInput.Length;
-            byte[] dataArr = new byte[dataSize];
-            dataArr = inBR.ReadBytes((int)dataSize);
+            byte[] dataArr = inBR.ReadBytes((int)dataSize);
             inBR.Close();
             srcInput.Close();
 
