@@ -81,7 +81,7 @@ namespace WindowsFormsApplication1
             SortOrder so = SortOrder.None;
             // A header with no glyph starts ascending. Otherwise the current glyph is flipped, so
             // the glyph is the only record of the current order.
-            if ((int)dgv.Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection == 0)
+            if (dgv.Columns[e.ColumnIndex].HeaderCell.SortGlyphDirection == SortOrder.None)
             {
                 so = SortOrder.Ascending;
             } else {
@@ -155,7 +155,7 @@ namespace WindowsFormsApplication1
                 string text = "";
                 if (cStr.textData != null)
                 {
-                    text = cStr.textData.ToString();
+                    text = cStr.textData;
                 }
                 // IDs are stored as formatted text, not numbers, which is why sorting, format
                 // changes and fillStrings all parse them back.
@@ -180,7 +180,7 @@ namespace WindowsFormsApplication1
                 string text = "";
                 if (cStr.textData != null)
                 {
-                    text = cStr.textData.ToString();
+                    text = cStr.textData;
                 }
                 dDataSource.Rows.Add(cStr.indexNumber.ToString(refForm.idFormat), text);
             }
@@ -201,7 +201,7 @@ namespace WindowsFormsApplication1
                 string text = "";
                 if (cStr.textData != null)
                 {
-                    text = cStr.textData.ToString();
+                    text = cStr.textData;
                 }
                 iDataSource.Rows.Add(cStr.indexNumber.ToString(refForm.idFormat), text);
             }
@@ -447,7 +447,7 @@ namespace WindowsFormsApplication1
         {
             String searchFor = tbSearch.Text.ToLower();
             int iSearchRow = 0;
-            bool iFound = false;
+            bool found = false;
 
             int tabIndex = tabControl1.SelectedIndex;
             switch (tabIndex)
@@ -476,11 +476,11 @@ namespace WindowsFormsApplication1
                             {
                                 dgvSlist.Rows[i].Selected = true;
                                 dgvSlist.CurrentCell = dgvSlist.Rows[i].Cells[j];
-                                iFound = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (iFound)
+                        if (found)
                         {
                             break;
                         }
@@ -505,11 +505,11 @@ namespace WindowsFormsApplication1
                             {
                                 dgvDlist.Rows[i].Selected = true;
                                 dgvDlist.CurrentCell = dgvDlist.Rows[i].Cells[j];
-                                iFound = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (iFound)
+                        if (found)
                         {
                             break;
                         }
@@ -534,11 +534,11 @@ namespace WindowsFormsApplication1
                             {
                                 dgvIlist.Rows[i].Selected = true;
                                 dgvIlist.CurrentCell = dgvIlist.Rows[i].Cells[j];
-                                iFound = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (iFound)
+                        if (found)
                         {
                             break;
                         }
