@@ -132,14 +132,14 @@ namespace WindowsFormsApplication1
                     formEdit.RestoreBounds.Top + (formEdit.RestoreBounds.Height / 2));
 
                 Screen screenAtDesktopLocation = Screen.FromPoint(desktopLocationMid);
-                Screen me = Screen.FromPoint(formLocationMid);
+                Screen screenAtRestoreLocation = Screen.FromPoint(formLocationMid);
 
-                if (screenAtDesktopLocation.DeviceName != me.DeviceName)
+                if (screenAtDesktopLocation.DeviceName != screenAtRestoreLocation.DeviceName)
                 {
                     this.newRestoredLocation = formEdit.RestoreBounds.Location;
 
-                    int screenOffsetX = screenAtDesktopLocation.Bounds.Location.X - me.Bounds.Location.X;
-                    int screenOffsetY = screenAtDesktopLocation.Bounds.Location.Y - me.Bounds.Location.Y;
+                    int screenOffsetX = screenAtDesktopLocation.Bounds.Location.X - screenAtRestoreLocation.Bounds.Location.X;
+                    int screenOffsetY = screenAtDesktopLocation.Bounds.Location.Y - screenAtRestoreLocation.Bounds.Location.Y;
 
                     this.newRestoredLocation.Offset(screenOffsetX, screenOffsetY);
                     return;

@@ -22,7 +22,7 @@ namespace WindowsFormsApplication1
 			List<string> fieldsList = refForm.getRecordFields ();
 			foreach (string fields in fieldsList) {
 
-				// Each entry must look like "RECORD:FIELD,index". A missing comma or colon, or a
+				// Each entry must look like "FIELD:RECORD,index". A missing comma or colon, or a
 				// non-numeric index, throws here or below.
 				string[] ss = fields.Split(new char[]{','});
 				string s = ss[0];
@@ -105,10 +105,10 @@ namespace WindowsFormsApplication1
 							typeIndex = 2;
 							break;
 					}
-					// Upper-cased and written in the same "RECORD:FIELD,index" form that the
+					// Upper-cased and written in the same "FIELD:RECORD,index" form that the
 					// constructor parses.
-					string status = row.Cells[0].Value.ToString().ToUpper() + ":" + row.Cells[1].Value.ToString().ToUpper() + "," + typeIndex.ToString();
-					filteredList.Add(status);
+					string recordField = row.Cells[0].Value.ToString().ToUpper() + ":" + row.Cells[1].Value.ToString().ToUpper() + "," + typeIndex.ToString();
+					filteredList.Add(recordField);
 				}
 			}
 			
@@ -159,20 +159,20 @@ namespace WindowsFormsApplication1
 		}
 		
 		// Save natural size/position.
-		void SaveFormSizeNPosition(FormFields stringForm) {
+		void SaveFormSizeNPosition(FormFields fieldsForm) {
 			// A minimized form is saved as Normal, so it never reopens minimized.
 			Properties.Settings.Default.FieldsState = FormWindowState.Normal;
-			if (stringForm.WindowState == FormWindowState.Normal || stringForm.WindowState == FormWindowState.Maximized) {
-				Properties.Settings.Default.FieldsState = stringForm.WindowState;
+			if (fieldsForm.WindowState == FormWindowState.Normal || fieldsForm.WindowState == FormWindowState.Maximized) {
+				Properties.Settings.Default.FieldsState = fieldsForm.WindowState;
 			}
-			if (stringForm.WindowState == FormWindowState.Normal) {
-				Properties.Settings.Default.FieldsPosition = stringForm.DesktopBounds;
+			if (fieldsForm.WindowState == FormWindowState.Normal) {
+				Properties.Settings.Default.FieldsPosition = fieldsForm.DesktopBounds;
 			} else if (newRestoredLocation == Point.Empty) {
-				Properties.Settings.Default.FieldsPosition = stringForm.RestoreBounds;
+				Properties.Settings.Default.FieldsPosition = fieldsForm.RestoreBounds;
 			} else {
 				// RestoreBounds still points at the old screen, so the shifted location is used
 				// instead.
-				Properties.Settings.Default.FieldsPosition = new Rectangle(newRestoredLocation, stringForm.RestoreBounds.Size);
+				Properties.Settings.Default.FieldsPosition = new Rectangle(newRestoredLocation, fieldsForm.RestoreBounds.Size);
 			}
 			
 			Properties.Settings.Default.Save();

@@ -16,8 +16,7 @@ namespace WindowsFormsApplication1
                 // closed.
                 if (e.IsTerminating)
                 {
-                    Object obj = e.ExceptionObject;
-                    MessageBox.Show(obj.ToString(), "Guru Meditation Error:", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(e.ExceptionObject.ToString(), "Guru Meditation Error:", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             };
                 
